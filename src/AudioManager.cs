@@ -55,7 +55,7 @@ public class AudioManager : MonoBehaviour
         audioSource.Play();
         // Any clip whose name contains "theme" loops, including menuTheme, deathTheme and
         // victoryTheme.
-        if (clipName.Contains("theme"))
+        if (clipName.Contains("theme", StringComparison.OrdinalIgnoreCase))
         {
             audioSource.loop = true;
         }
