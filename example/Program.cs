@@ -20,6 +20,7 @@ public static class Game
     {
         Scenes.Register();
         Engine.Start("MainMenu");
+        Input.SetFrame(new KeyCode[0], new KeyCode[0], 0);
         Engine.RunFrame();
     }
 
