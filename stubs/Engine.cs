@@ -43,9 +43,8 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Behaviours()) Send(b, "Update");
             foreach (var r in routines.ToList())
             {
-                routines.Remove(r);
-                if (!r.owner.destroyed && r.frame < frame && clock >= r.resumeAt) Step(r.owner, r.routine);
-                else if (!r.owner.destroyed) routines.Add(r);
+                if (r.owner.destroyed) routines.Remove(r);
+                else if (r.frame < frame && clock >= r.resumeAt) { routines.Remove(r); Step(r.owner, r.routine); }
             }
             Physics.Step();
             if (pendingScene != null) Load(pendingScene);

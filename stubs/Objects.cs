@@ -20,7 +20,7 @@ namespace UnityEngine
             return clone;
         }
 
-        public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).keptOnLoad = true;
+        public static void DontDestroyOnLoad(Object target) => ((GameObject)target).keptOnLoad = true;
 
         // A destroyed object compares equal to null, as the scripts' singleton checks expect.
         public static bool operator ==(Object a, Object b) => (a is null || a.destroyed) && (b is null || b.destroyed) || ReferenceEquals(a, b);
