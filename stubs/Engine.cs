@@ -27,10 +27,8 @@ namespace UnityEngine
         {
             foreach (GameObject o in Objects.ToList()) Destroy(o);
             routines.Clear();
-            Physics.overlaps.Clear();
             Time.timeScale = 1;
             QuitAsked = false;
-            pendingScene = null;
             Load(scene);
         }
 
