@@ -41,12 +41,11 @@ public class AudioManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds a new AudioSource each call and never removes it, so components accumulate on this
-    /// object.
+    /// Plays on a source that has finished, or adds one when all are playing.
     /// </summary>
     public void PlayAudioClip(string clipName, float volume, float pitch)
     {
-        audioSource = gameObject.AddComponent<AudioSource>();
+        audioSource = Array.Find(gameObject.GetComponents<AudioSource>(), source => !source.isPlaying) ?? gameObject.AddComponent<AudioSource>();
         // Throws a NullReferenceException if no clip has this name, because Find returns null.
         audioSource.clip = audioClipObjects.Find(AudioClipObject => AudioClipObject.name == clipName).clip;
         // Final volume is scaled by globalVolume, e.g. 0.35 * 0.5 gives 0.175.
@@ -54,11 +53,8 @@ public class AudioManager : MonoBehaviour
         audioSource.pitch = pitch;
         audioSource.Play();
         // Any clip whose name contains "theme" loops, including menuTheme, deathTheme and
-        // victoryTheme.
-        if (clipName.Contains("theme", StringComparison.OrdinalIgnoreCase))
-        {
-            audioSource.loop = true;
-        }
+        // victoryTheme; a reused source stops looping otherwise.
+        audioSource.loop = clipName.Contains("theme", StringComparison.OrdinalIgnoreCase);
     }
     /// <summary>
     /// Stops every source playing the clip, since repeated plays create several sources with the

@@ -17,6 +17,7 @@ namespace UnityEngine
         internal static string pendingScene;
         static double clock;
         static int frame;
+        internal static double UnscaledTime => frame * Time.FrameTime;
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
         static readonly List<(MonoBehaviour owner, IEnumerator routine, double resumeAt, int frame)> routines = new();
 
@@ -173,7 +174,15 @@ namespace UnityEngine
         {
             string folder = Path.Combine(AppContext.BaseDirectory, "Resources", path);
             if (!Directory.Exists(folder)) return new T[0];
-            return Directory.GetFiles(folder).OrderBy(f => f).Select(f => new T { name = Path.GetFileNameWithoutExtension(f) }).ToArray();
+            return Directory.GetFiles(folder).OrderBy(f => f).Select(Load<T>).ToArray();
+        }
+
+        static T Load<T>(string file) where T : Object, new()
+        {
+            T loaded = new T { name = Path.GetFileNameWithoutExtension(file) };
+            // A plain PCM WAV: 44 bytes of header, the byte rate at byte 28.
+            if (loaded is AudioClip clip) { byte[] wav = File.ReadAllBytes(file); clip.length = (wav.Length - 44) / (float)BitConverter.ToInt32(wav, 28); }
+            return loaded;
         }
     }
 }

@@ -20,23 +20,33 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => bools[name] = value;
     }
 
-    public class AudioClip : Object { }
+    public class AudioClip : Object
+    {
+        /// <summary>Seconds, from the WAV file's size and byte rate.</summary>
+        public float length;
+    }
 
     public class AudioSource : Component
     {
         public AudioClip clip;
         public float volume = 1, pitch = 1;
-        public bool loop, isPlaying;
+        public bool loop;
+        bool playing;
+        double endsAt;
+
+        /// <summary>From Play until Stop, or until the clip has played once unless it loops; sound keeps unscaled time.</summary>
+        public bool isPlaying => playing && (loop || Engine.UnscaledTime < endsAt);
 
         public void Play()
         {
-            isPlaying = true;
+            playing = true;
+            endsAt = Engine.UnscaledTime + clip.length / pitch;
             Console.WriteLine($"play {clip.name} volume {volume:0.###}");
         }
 
         public void Stop()
         {
-            isPlaying = false;
+            playing = false;
             Console.WriteLine($"stop {clip.name} volume {volume:0.###}");
         }
     }

@@ -136,6 +136,8 @@ public class JobTests : Play
         Assert.Equal("GameScene", Engine.Scene);
         Assert.Contains("stop deathTheme", said);
         Assert.Contains("play theme", said.Substring(said.LastIndexOf("stop deathTheme")));
+        Type("2");
+        Assert.Single(AudioManager.instance.gameObject.GetComponents<AudioSource>(), s => s.isPlaying);
     }
 
     [Fact]
@@ -156,6 +158,9 @@ public class JobTests : Play
         Assert.Single(Engine.Objects, o => o.GetComponent<AudioManager>() != null);
         Assert.Equal(29, AudioManager.instance.audioClipObjects.Count);
         Assert.True(AudioManager.instance.GetClip("menuTheme").loop);
+        int sources = AudioManager.instance.gameObject.GetComponents<AudioSource>().Length;
+        Type("S", "W", "S", "W");
+        Assert.Equal(sources, AudioManager.instance.gameObject.GetComponents<AudioSource>().Length);
     }
 
     [Fact]
