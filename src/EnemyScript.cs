@@ -29,9 +29,9 @@ public class EnemyScript : MonoBehaviour
     /// </summary>
     private float distanceFromPlayerToAttack = 10f;
     /// <summary>
-    /// Cooldown is scaled by deltaTime at use, e.g. 200 * 0.016 = 3.2 s at 60 fps.
+    /// Cooldown in seconds: 200 frames at 60 fps.
     /// </summary>
-    private float attackCooldown = 200f;
+    private float attackCooldown = 200f / 60f;
     public GameObject deadBody;
     public SpriteRenderer enemyTexture;
     public Sprite enemyIdleTex;
@@ -159,13 +159,12 @@ public class EnemyScript : MonoBehaviour
 
     public IEnumerator DamageCooldown()
     {
-        // The wait is measured in scaled seconds, depending on the frame time when the coroutine
-        // starts.
-        yield return new WaitForSeconds(attackCooldown * Time.deltaTime);
+        // The wait is measured in scaled seconds.
+        yield return new WaitForSeconds(attackCooldown);
         canAttack = true;
         // The shooting sprite is held a bit longer, two thirds of the cooldown, after the enemy
         // may fire again.
-        yield return new WaitForSeconds((attackCooldown / 1.5f) * Time.deltaTime);
+        yield return new WaitForSeconds(attackCooldown / 1.5f);
         enemyTexture.sprite = enemyIdleTex;
     }
 

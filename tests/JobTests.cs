@@ -61,6 +61,9 @@ public class JobTests : Play
         Assert.True(enemy.seenPlayer);
         Assert.Contains("enemyShoot", said);
         Assert.NotNull(Find("Enemy Bullet(Clone)"));
+        // Paused in the frame it may fire again: its next cooldown does not run out while paused.
+        said = Type("190", "Escape", "60");
+        Assert.Equal(1, Count(said.Substring(said.LastIndexOf("Game Paused")), "enemyShoot"));
     }
 
     [Fact]
