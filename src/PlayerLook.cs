@@ -33,14 +33,13 @@ public class PlayerLook : MonoBehaviour
         float mouseX = Input.GetAxisRaw("Mouse X") * Time.deltaTime * mouseSens;
         float mouseY = Input.GetAxisRaw("Mouse Y") * Time.deltaTime * mouseSens;
 
-        // Vertical pitch is accumulated and clamped but never applied to the transform.
+        // Vertical pitch is accumulated and clamped.
         xRotation -= mouseY;
         
         xRotation = Mathf.Clamp(xRotation, -90, 90);
 
-        // Only yRotation is applied, which is never changed, so this only resets the local
-        // rotation.
-        transform.localRotation = Quaternion.Euler(0, yRotation, 0);
+        // The camera pitches; yRotation is never changed, so it stays level sideways.
+        transform.localRotation = Quaternion.Euler(xRotation, yRotation, 0);
 
         // Horizontal look turns the whole player body.
         playerObject.Rotate(Vector3.up * mouseX);
