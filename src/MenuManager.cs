@@ -106,9 +106,8 @@ public class MenuManager : MonoBehaviour
         if (AudioManager.instance.GetClip("theme") != null)
         {
             Debug.Log("Changed theme volume!");
-            // Sets the theme's volume to globalVolume alone, without the .35 factor it was started
-            // with.
-            AudioManager.instance.GetClip("theme").volume = AudioManager.instance.globalVolume;
+            // Keeps the .35 factor the theme was started with.
+            AudioManager.instance.GetClip("theme").volume = .35f * AudioManager.instance.globalVolume;
         }
 
         else

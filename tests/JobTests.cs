@@ -22,7 +22,7 @@ public class JobTests : Play
         Assert.Equal(0, Time.timeScale);
         Type("S", "Return", "UpArrow", "Return", "S", "Return", "DownArrow");
         Assert.Equal(0.6f, AudioManager.instance.globalVolume, 0.001f);
-        Assert.Equal(0.6f, AudioManager.instance.GetClip("theme").volume, 0.001f);
+        Assert.Equal(0.21f, AudioManager.instance.GetClip("theme").volume, 0.001f);
         Assert.Equal(130f, PlayerManager.instance.playerLook.mouseSens, 0.001f);
     }
 
