@@ -20,8 +20,8 @@ public class EnemyBullet : MonoBehaviour
         // The vector is not normalized, so the bullet is faster the farther away it was fired
         // from.
         targetDir = player.transform.position - transform.position;
-        // LookAt takes a world position, so this treats the direction as a point.
-        transform.LookAt(targetDir);
+        // LookAt takes a world position, so the bullet looks at a point along its flight.
+        transform.LookAt(transform.position + targetDir);
         
     }
 
