@@ -96,21 +96,21 @@ public class EnemyScript : MonoBehaviour
 
     public bool CheckVision()
     {
-        Vector3 dirToPlayer = transform.forward;
-        Vector3 left = Quaternion.Euler(0, coneAngle * .5f, 0) * dirToPlayer;
-        Vector3 right = Quaternion.Euler(0, -coneAngle * .5f, 0) * dirToPlayer;
+        Vector3 forward = transform.forward;
+        Vector3 right = Quaternion.Euler(0, coneAngle * .5f, 0) * forward;
+        Vector3 left = Quaternion.Euler(0, -coneAngle * .5f, 0) * forward;
         // Interpolates linearly between the cone edges, so the rays are not evenly spaced in
         // angle.
-        Vector3 interval = (right - left) / numOfRays;
+        Vector3 interval = (left - right) / numOfRays;
 
         
         
         for(int i = 0; i <= numOfRays; i++)
         {
-            Debug.DrawRay(transform.position, right * maxDistance, Color.green);
             Debug.DrawRay(transform.position, left * maxDistance, Color.green);
+            Debug.DrawRay(transform.position, right * maxDistance, Color.green);
             RaycastHit hit; 
-            Vector3 curRay = left + interval * i;
+            Vector3 curRay = right + interval * i;
             if (Physics.Raycast(transform.position, curRay, out hit, maxDistance))
             {
                 // Only the first thing each ray hits counts, so walls block sight.
@@ -188,10 +188,10 @@ public class EnemyScript : MonoBehaviour
     public void Die()
     {
         
-        Vector3 posi = transform.position;
+        Vector3 deadBodyPos = transform.position;
         // Dead body is placed just above the floor.
-        posi.y = .25f;
-        Instantiate(deadBody, posi, Quaternion.identity);
+        deadBodyPos.y = .25f;
+        Instantiate(deadBody, deadBodyPos, Quaternion.identity);
         AudioManager.instance.PlayAudioClip("enemyDie_" + UnityEngine.Random.Range(0, 3), 1, 1);
         Destroy(gameObject);
     }
