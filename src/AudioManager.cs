@@ -35,8 +35,7 @@ public class AudioManager : MonoBehaviour
         audioClips = Resources.LoadAll<AudioClip>("audio/");
         foreach(AudioClip clip in audioClips)
         {
-            AudioClipObject obj = new AudioClipObject(clip);
-            audioClipObjects.Add(obj);
+            audioClipObjects.Add(new AudioClipObject(clip));
         }
     }
 
@@ -47,7 +46,7 @@ public class AudioManager : MonoBehaviour
     {
         audioSource = Array.Find(gameObject.GetComponents<AudioSource>(), source => !source.isPlaying) ?? gameObject.AddComponent<AudioSource>();
         // Throws a NullReferenceException if no clip has this name, because Find returns null.
-        audioSource.clip = audioClipObjects.Find(AudioClipObject => AudioClipObject.name == clipName).clip;
+        audioSource.clip = audioClipObjects.Find(clipObject => clipObject.name == clipName).clip;
         // Final volume is scaled by globalVolume, e.g. 0.35 * 0.5 gives 0.175.
         audioSource.volume = volume * globalVolume;
         audioSource.pitch = pitch;
