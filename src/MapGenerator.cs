@@ -33,7 +33,6 @@ public class MapGenerator : MonoBehaviour
     private void DrawFromPixel(int x, int y)
     {
         // Pixel (x, y) maps to world (x, 0, y), one unit per pixel.
-        GameObject instantiatedGameObject = Instantiate(cube, new Vector3(x, 0, y), Quaternion.identity);
-        instantiatedGameObject.transform.SetParent(transform);
+        Instantiate(cube, new Vector3(x, 0, y), Quaternion.identity).transform.SetParent(transform);
     }
 }
