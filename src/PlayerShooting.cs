@@ -9,7 +9,7 @@ public class PlayerShooting : MonoBehaviour
     public bool isMenuEnabled;
 
     /// <summary>
-    /// Four hits kill a 50 health enemy, since the 4th meets remaining health.
+    /// Two hits kill a 50 health enemy, since the 2nd meets remaining health.
     /// </summary>
     private int playerDamage = 25;
 
