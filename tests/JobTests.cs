@@ -2,11 +2,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of shared/design.md, typed as a player would.</summary>
+/// <summary>One test for each thing the game does, typed as a player would.</summary>
 public class JobTests : Play
 {
     [Fact]
-    public void J1_MainMenuStartsTheGameWithItsTheme()
+    public void MainMenuStartsTheGameWithItsTheme()
     {
         string said = Type("Return 2");
         Assert.Equal("GameScene", Engine.Scene);
@@ -16,7 +16,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J2_PauseMenuSlidersSetVolumeAndSensitivity()
+    public void PauseMenuSlidersSetVolumeAndSensitivity()
     {
         Type("Return", "Escape");
         Assert.Equal(0, Time.timeScale);
@@ -27,7 +27,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J3_WalkingMovesThePlayerOnTheGround()
+    public void WalkingMovesThePlayerOnTheGround()
     {
         Type("Return", "W 30");
         Assert.Equal(new Vector3(16, 1, 14), Player.position);
@@ -35,14 +35,14 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J4_MouseTurnsThePlayer()
+    public void MouseTurnsThePlayer()
     {
         Type("Return", "mouse 36");
         Assert.Equal(new Vector3(1, 0, 0), Player.forward);
     }
 
     [Fact]
-    public void J5_ShotsHurtAndKillTheEnemy()
+    public void ShotsHurtAndKillTheEnemy()
     {
         string said = Type("Return", "Mouse0 31");
         Assert.Contains("enemyDamage_", said);
@@ -54,7 +54,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J6_EnemyNoticesTheNearPlayerAndFires()
+    public void EnemyNoticesTheNearPlayerAndFires()
     {
         string said = Type("Return", "W 55", "10");
         EnemyScript enemy = Find("Enemy").GetComponent<EnemyScript>();
@@ -67,7 +67,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J7_EnemyBulletHitsThePlayer()
+    public void EnemyBulletHitsThePlayer()
     {
         Type("Return", "W 55", "40");
         Assert.Equal(185, Health.playerHealth);
@@ -75,7 +75,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J8_ArrowHitsThePlayerAndExplodes()
+    public void ArrowHitsThePlayerAndExplodes()
     {
         Type("Return", "D 30", "W 35", "90");
         Assert.Equal(135, Health.playerHealth);
@@ -83,7 +83,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J9_EnemySpriteFacesThePlayer()
+    public void EnemySpriteFacesThePlayer()
     {
         Type("Return", "D 30");
         Transform sprite = Find("Enemy Sprite").transform;
@@ -92,7 +92,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J10_DamageShowsOnTheBarAndKillingDamageEndsTheGame()
+    public void DamageShowsOnTheBarAndKillingDamageEndsTheGame()
     {
         string said = Type("Return 2");
         Assert.Contains("startGame_", said);
@@ -105,7 +105,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J11_HealthPackHealsUpToTheCap()
+    public void HealthPackHealsUpToTheCap()
     {
         Type("Return 2");
         Health.TakeDamage(30);
@@ -116,7 +116,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J12_KeyOpensItsDoor()
+    public void KeyOpensItsDoor()
     {
         Type("Return 2");
         Assert.Equal(Color.red, Find("Red Door").transform.GetChild(0).GetComponent<SpriteRenderer>().color);
@@ -129,7 +129,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J13_DeathScreenRestartsTheGame()
+    public void DeathScreenRestartsTheGame()
     {
         Type("Return 2");
         Health.TakeDamage(200);
@@ -144,7 +144,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J14_CreditsGoBackToTheMenu()
+    public void CreditsGoBackToTheMenu()
     {
         string said = Type("S", "Return 2");
         Assert.Equal("CreditsScene", Engine.Scene);
@@ -155,7 +155,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J15_OneAudioManagerLoadsEveryClip()
+    public void OneAudioManagerLoadsEveryClip()
     {
         Type("S", "Return", "Escape 2");
         Assert.Single(Engine.Objects, o => o.GetComponent<AudioManager>() != null);
@@ -167,7 +167,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void J16_MapHasACubeForEachBlackPixel()
+    public void MapHasACubeForEachBlackPixel()
     {
         Type("Return 2");
         MapGenerator map = Find("Map").GetComponent<MapGenerator>();
